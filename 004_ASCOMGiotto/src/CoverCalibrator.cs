@@ -14,7 +14,7 @@ namespace ASCOM.Giotto
     [ClassInterface(ClassInterfaceType.None)]
     [ServedClassName("JALLETIX ASCOM CoverCalibrator 2")]
     [ProgId("ASCOM.Giotto.SecondaryCoverCalibrator")]
-    public class CoverCalibrator : ReferenceCountedObjectBase, ICoverCalibratorV1
+    public class SecondaryCoverCalibrator : ReferenceCountedObjectBase, ICoverCalibratorV1
     {
         /// <summary>
         /// Static and reassigned by every constructor; WriteProfile uses it as the profile key, so
@@ -48,7 +48,7 @@ namespace ASCOM.Giotto
         //
         // Constructor - Must be public for COM registration!
         //
-        public CoverCalibrator()
+        public SecondaryCoverCalibrator()
         {
             // Initialize unique data for each instantiated COM object.
             driverID = Marshal.GenerateProgIdForType(this.GetType());
