@@ -9,7 +9,7 @@ namespace ASCOM.EagleSwitch
     public class Eagle
     {
         public long ts { get; set; }
-        public List<Outlet> EagleOutlets { get; set; } = new List<Outlet>();
+        public List<Outlet> EagleOutlets { get; set; }
     }
 
     public class Outlet

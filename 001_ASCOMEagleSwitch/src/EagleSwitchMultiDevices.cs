@@ -330,7 +330,7 @@ namespace ASCOM.EagleSwitch
             // The label is percent-escaped because it goes into the query string; a null label is
             // sent as empty.
             string safeLabel = label == null ? "" : Uri.EscapeDataString(label);
-            string cmd_string = $"{ChooseSetCmd(idx)}idx={idx}&label={safeLabel}";
+            string cmd_string = $"{ChooseSetCmd(idx)}idx={ChoosePortIdx(idx)}&label={safeLabel}";
             tl.LogMessage("DEBUG/Set_SwitchLabel", $"set label:{label} to idx:{idx}");
             SetEaglecmd(cmd_string);
         }
@@ -352,7 +352,7 @@ namespace ASCOM.EagleSwitch
                 tl.LogMessage("DEBUG/Set_SwitchDescr_ALL/ERROR", "EagleLastData is null!");
                 return;
             }
-            for(int i = 0; i <= EagleSwitchNumber; i++)
+            for(int i = 0; i < EagleSwitchNumber; i++)
             EagleCache.EagleOutlets[i].type = Get_SwitchDescr(i);
         }
 

@@ -65,8 +65,15 @@ namespace Devices
                 }
                 HttpListenerResponse response = context.Response;
                 string body;
-                lock (this)
-                    body = Answer(context.Request.Url.AbsolutePath.Trim('/'), context.Request.QueryString);
+                try
+                {
+                    lock (this)
+                        body = Answer(context.Request.Url.AbsolutePath.Trim('/'), context.Request.QueryString);
+                }
+                catch (Exception)
+                {
+                    body = null;
+                }
                 response.StatusCode = body == null ? 404 : 200;
                 byte[] bytes = Encoding.UTF8.GetBytes(body ?? "not found");
                 response.ContentType = "application/json";
