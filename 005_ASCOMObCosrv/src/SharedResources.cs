@@ -211,9 +211,13 @@ namespace ASCOM.ObCo_srv
             eccoData = null;
             eyeData = null;
             EagleData = null;
-            // The logger is dropped here; the Tracer getter recreates it on next use.
-            traceLogger.Enabled = false;
-            traceLogger.Dispose();
+            // The logger, if one was made since it was last dropped, is dropped here; the Tracer
+            // getter recreates it on next use.
+            if (traceLogger != null)
+            {
+                traceLogger.Enabled = false;
+                traceLogger.Dispose();
+            }
             traceLogger = null;
             isSerialConn = false;
         }
@@ -786,7 +790,7 @@ namespace ASCOM.ObCo_srv
             double t = ConvertEccoMeasurment(temp);
             double h = ConvertEccoMeasurment(humi);
             // formula to calcolate the dew point from the temp and humidity
-            double b = 61.1 * (7.5 * t / (237.7 + t));
+            double b = 6.11 * Math.Pow(10, 7.5 * t / (237.7 + t));
             double c = (h * b) / 100;
             // ToString uses the current culture, so a comma decimal separator is changed to a dot
             // to keep the output parseable by ConvertEccoMeasurment.
