@@ -140,6 +140,20 @@ namespace MaterialSkin.Controls
         public string Hint { get; set; }
         public MouseState MouseState { get; set; }
         public int StartIndex { get; set; }
+
+        protected override void OnMeasureItem(MeasureItemEventArgs e)
+        {
+            e.ItemHeight = ItemHeight;
+            base.OnMeasureItem(e);
+        }
+
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+            if (e.Index >= 0)
+                TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), Font, e.Bounds, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+            base.OnDrawItem(e);
+        }
     }
 }
 
