@@ -18,8 +18,10 @@ namespace Devices
         {
             DriverPort = driverPort;
             DevicePort = devicePort;
-            File.Delete(driverPort);
-            File.Delete(devicePort);
+            // A link left by an earlier run is replaced; anything else at the path stays.
+            foreach (string link in new[] { driverPort, devicePort })
+                if (File.Exists(link) && File.GetAttributes(link).HasFlag(FileAttributes.ReparsePoint))
+                    File.Delete(link);
             socat = Process.Start(new ProcessStartInfo("socat",
                 $"pty,raw,echo=0,link={driverPort} pty,raw,echo=0,link={devicePort}") { UseShellExecute = false });
             for (int i = 0; i < 100 && !(File.Exists(driverPort) && File.Exists(devicePort)); i++)
