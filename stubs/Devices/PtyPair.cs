@@ -18,10 +18,7 @@ namespace Devices
         {
             DriverPort = driverPort;
             DevicePort = devicePort;
-            // A link left by an earlier run is replaced; anything else at the path stays.
-            foreach (string link in new[] { driverPort, devicePort })
-                if (File.Exists(link) && File.GetAttributes(link).HasFlag(FileAttributes.ReparsePoint))
-                    File.Delete(link);
+            RemoveLinks();
             socat = Process.Start(new ProcessStartInfo("socat",
                 $"pty,raw,echo=0,link={driverPort} pty,raw,echo=0,link={devicePort}") { UseShellExecute = false });
             for (int i = 0; i < 100 && !(File.Exists(driverPort) && File.Exists(devicePort)); i++)
@@ -36,6 +33,15 @@ namespace Devices
                 socat.Kill();
             socat.WaitForExit();
             socat.Dispose();
+            RemoveLinks();
+        }
+
+        /// <summary>Removes the links at both paths, such as an earlier run's; anything else there stays.</summary>
+        private void RemoveLinks()
+        {
+            foreach (string link in new[] { DriverPort, DevicePort })
+                if (File.Exists(link) && File.GetAttributes(link).HasFlag(FileAttributes.ReparsePoint))
+                    File.Delete(link);
         }
     }
 }
