@@ -21,10 +21,11 @@ namespace Devices
                 if (kind == "web")
                 {
                     int port = 1380;
-                    if (i + 1 < args.Length && int.TryParse(args[i + 1], out port))
+                    if (i + 1 < args.Length && int.TryParse(args[i + 1], out int given))
+                    {
+                        port = given;
                         i++;
-                    else
-                        port = 1380;
+                    }
                     running.Add(new WebService(port));
                     Console.WriteLine($"web service on http://localhost:{port}");
                     continue;

@@ -117,11 +117,12 @@ namespace Devices
             if (query["label"] != null)
                 outlet.label = query["label"];
             if (query["volt"] != null)
+            {
                 outlet.voltage = double.Parse(query["volt"], CultureInfo.InvariantCulture);
+                outlet.status = outlet.voltage > 0 ? 1 : 0;
+            }
             if (query["state"] != null)
                 outlet.voltage = (outlet.status = query["state"] == "1" ? 1 : 0) * onVolts;
-            if (query["volt"] != null)
-                outlet.status = outlet.voltage > 0 ? 1 : 0;
             return JsonConvert.SerializeObject(outlet);
         }
 

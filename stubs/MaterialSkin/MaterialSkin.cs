@@ -55,7 +55,6 @@ namespace MaterialSkin
 
         public void AddFormToManage(Controls.MaterialForm materialForm)
         {
-            formsToManage.RemoveAll(f => f.IsDisposed);
             formsToManage.Add(materialForm);
             UpdateBackgrounds();
         }
