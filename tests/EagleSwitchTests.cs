@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading;
 using ASCOM.EagleSwitch;
 using Devices;
@@ -32,6 +33,10 @@ namespace Tests
             Assert.True(SharedResources.Connected);
             SharedResources.Connected = false;
             Assert.False(SharedResources.Connected);
+            SharedResources.Connected = false;
+            SharedResources.Connected = true;
+            Assert.True(SharedResources.Connected);
+            SharedResources.Connected = false;
 
             service.Dispose();
             SharedResources.Connected = true;
@@ -43,11 +48,20 @@ namespace Tests
         [Fact]
         public void SwitchStatusIsSetAndReadForEachGroup()
         {
-            foreach (int idx in new[] { 0, 4, 8 })
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("it-IT");
+            try
             {
-                SharedResources.Set_SwitchStatus(idx, true);
-                PastCache();
-                Assert.True(SharedResources.Get_SwitchStatus(idx));
+                foreach (int idx in new[] { 0, 4, 8 })
+                {
+                    SharedResources.Set_SwitchStatus(idx, true);
+                    PastCache();
+                    Assert.True(SharedResources.Get_SwitchStatus(idx));
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
             }
             Assert.Equal(12.0, service.Outlets[0].voltage);
             Assert.Equal(7.5, service.Outlets[4].voltage);

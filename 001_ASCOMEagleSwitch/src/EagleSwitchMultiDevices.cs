@@ -64,9 +64,11 @@ namespace ASCOM.EagleSwitch
                     }
                     else
                     {
-                        // Each disconnect lowers the shared count; the link is marked down once it
-                        // reaches zero or below, so a surplus disconnect leaves a negative count.
-                        serialConnectionCount--;
+                        // Each disconnect lowers the shared count, never below zero, so a surplus
+                        // disconnect does not stop the next connect from probing; the link is marked
+                        // down once the count reaches zero.
+                        if (serialConnectionCount > 0)
+                            serialConnectionCount--;
                         if (serialConnectionCount <= 0)
                             wsConn = false;
                     }
@@ -112,7 +114,10 @@ namespace ASCOM.EagleSwitch
 
         public static bool IsConnected(string deviceId)
         {
-            return connectedDevices.ContainsKey(deviceId) && connectedDevices[deviceId].count > 0;
+            lock (lockObject)
+            {
+                return connectedDevices.ContainsKey(deviceId) && connectedDevices[deviceId].count > 0;
+            }
         }
         public static Eagle EagleCache = new Eagle();
         internal static bool DISABLED_CACHE = false;
@@ -146,9 +151,11 @@ namespace ASCOM.EagleSwitch
 
                     using (HttpWebResponse myResp = (HttpWebResponse)request2.GetResponse())
                     {
+                        // The status is read first: a closed response no longer gives it.
+                        HttpStatusCode status = myResp.StatusCode;
                         myResp.Close(); // Close the response stream immediately for faster recovery
-                        tl.LogMessage("/CheckEagle", string.Format("eagle res: {0}", myResp.StatusCode));
-                        return myResp.StatusCode == HttpStatusCode.OK;
+                        tl.LogMessage("/CheckEagle", string.Format("eagle res: {0}", status));
+                        return status == HttpStatusCode.OK;
                     }        
                 }
                 catch (WebException e)
@@ -305,7 +312,7 @@ namespace ASCOM.EagleSwitch
                 // Port 5, 6 or 7 selects the RCA5Volts, RCA6Volts or RCA7Volts setting; any other
                 // port yields 0.
                 double vol = ChooseCustomVoltage(port_idx);
-                cmd_string = $"{ChooseSetCmd(idx)}idx={port_idx}&volt={(status ? vol.ToString() : "0")}";
+                cmd_string = $"{ChooseSetCmd(idx)}idx={port_idx}&volt={(status ? vol.ToString(CultureInfo.InvariantCulture) : "0")}";
             }
             else
                 cmd_string = $"{ChooseSetCmd(idx)}idx={port_idx}&state={(status ? "1" : "0")}";
