@@ -148,8 +148,8 @@ namespace Tests
         {
             var driver = new CoverCalibrator();
             Assert.False(driver.Connected);
-            Assert.Throws<MethodNotImplementedException>(() => driver.Brightness);
-            Assert.Throws<MethodNotImplementedException>(() => driver.MaxBrightness);
+            Assert.Throws<PropertyNotImplementedException>(() => driver.Brightness);
+            Assert.Throws<PropertyNotImplementedException>(() => driver.MaxBrightness);
             Assert.Throws<MethodNotImplementedException>(() => driver.CalibratorOn(10));
             Assert.Throws<MethodNotImplementedException>(() => driver.CalibratorOff());
             Assert.Throws<MethodNotImplementedException>(() => driver.OpenCover());

@@ -234,7 +234,7 @@ namespace ASCOM.Giotto
                 // When the flats box is missing or unsupported, this reports the member as not
                 // implemented rather than returning a brightness of zero.
                 if (!SharedResources.IsGiottoOk(IsSec))        // Check if the Giotto flats box is connected and its supported version
-                    throw new MethodNotImplementedException();
+                    throw new PropertyNotImplementedException("Brightness", false);
                 return SharedResources.GetBrightness(IsSec);
             }
         }
@@ -247,7 +247,7 @@ namespace ASCOM.Giotto
             get
             {
                 if (!SharedResources.IsGiottoOk(IsSec))        // Check if the Giotto flats box is connected and its supported version
-                    throw new MethodNotImplementedException();
+                    throw new PropertyNotImplementedException("MaxBrightness", false);
                 return SharedResources.GetMaxBrightness(IsSec);
             }
         }

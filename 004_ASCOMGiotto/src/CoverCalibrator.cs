@@ -249,7 +249,7 @@ namespace ASCOM.Giotto
                 // of returning a value; MaxBrightness and both calibrator methods do the same.
                 if (!SharedResources.IsGiottoOk(IsSec))
                 {
-                    throw new ASCOM.MethodNotImplementedException();
+                    throw new ASCOM.PropertyNotImplementedException("Brightness", false);
                 }
                 return SharedResources.GetBrightness(IsSec);
             }
@@ -261,7 +261,7 @@ namespace ASCOM.Giotto
             {
                 if (!SharedResources.IsGiottoOk(IsSec))
                 {
-                    throw new ASCOM.MethodNotImplementedException();
+                    throw new ASCOM.PropertyNotImplementedException("MaxBrightness", false);
                 }
 
                 return SharedResources.GetMaxBrightness(IsSec);

@@ -10,6 +10,12 @@ namespace ASCOM
         public MethodNotImplementedException(string method) : base(method + " is not implemented in this driver") { }
     }
 
+    public class PropertyNotImplementedException : Exception
+    {
+        public PropertyNotImplementedException(string property, bool accessorSet)
+            : base(property + (accessorSet ? " write" : " read") + " is not implemented in this driver") { }
+    }
+
     public class ActionNotImplementedException : Exception
     {
         public ActionNotImplementedException(string message) : base(message) { }
