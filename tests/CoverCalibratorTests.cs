@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using ASCOM;
 using ASCOM.DeviceInterface;
 using ASCOM.Giotto;
@@ -130,6 +132,37 @@ namespace Tests
                 driver.CalibratorOff();
                 driver.Connected = false;
                 driver.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ADeviceThatFailsItsChecksIsWarnedAboutAndReleased()
+        {
+            rig.Alto["MODNAME"] = "GIOTTO";
+            var driver = new CoverCalibrator();
+            string warning = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault();
+                warning = box?.Text;
+                box?.Close();
+            };
+            timer.Start();
+            try
+            {
+                driver.Connected = true;
+                Assert.Equal("Warning", warning);
+                Assert.True(driver.Connected);
+                Assert.True(SharedResources.IsConnGiotto);
+                Assert.False(SharedResources.IsConnAlto);
+                Assert.False(SharedResources.SerialAlto.IsOpen);
+            }
+            finally
+            {
+                timer.Dispose();
+                rig.Alto["MODNAME"] = "ALTO";
+                driver.Connected = false;
             }
         }
 

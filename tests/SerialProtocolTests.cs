@@ -20,6 +20,7 @@ namespace Tests
             Assert.Equal("42", SharedResources.Jstr2Cmd(reply, "get.MOT1.POSITION"));
             Assert.Equal("CSTSPEED", SharedResources.Jstr2Cmd(reply, "get.MOT1.STATUS.MST"));
             Assert.Equal(SharedResources.ERR, SharedResources.Jstr2Cmd(reply, "get.MODNAME"));
+            Assert.Equal(SharedResources.ERR, SharedResources.Jstr2Cmd("ERR unknown request", "get.MODNAME"));
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using ASCOM.Giotto;
+using Devices;
 using MaterialSkin;
 using Xunit;
 using Settings = ASCOM.Giotto.Properties.Settings;
@@ -31,6 +33,12 @@ namespace Tests
             Settings.Default.enTrace = false;
             var driver = new SecondaryCoverCalibrator();
             driver.Connected = true;
+            // A saved one-digit port, listed after two-digit ones with the same prefix, and a port
+            // that goes away while the window is open.
+            const string ShortPort = "/dev/ttyUSB9";
+            var shortPair = new PtyPair(ShortPort, Path.Combine(Path.GetTempPath(), "ttyUSB9-device"));
+            var goingPair = new PtyPair("/dev/ttyUSB95", Path.Combine(Path.GetTempPath(), "ttyUSB95-device"));
+            Settings.Default.COMport_alto2 = ShortPort;
             Exception failure = null;
             int ticks = 0;
             var timer = new Timer { Interval = 100 };
@@ -45,7 +53,17 @@ namespace Tests
                     var giottoPorts = Find<ComboBox>(form, "cbSerialGiotto");
                     Assert.Contains(giottoPorts.Items.Cast<string>(), i => i.StartsWith(Rig.EccoPort + " "));
                     Assert.StartsWith(Rig.Giotto2Port + " ", (string)giottoPorts.SelectedItem);
-                    Assert.NotEmpty(Find<ComboBox>(form, "cbSerialAlto").Items);
+                    Assert.StartsWith(ShortPort + " ", (string)Find<ComboBox>(form, "cbSerialAlto").SelectedItem);
+                    Assert.Equal(ShortPort, Settings.Default.COMport_alto2);
+
+                    goingPair.Dispose();
+                    goingPair = null;
+                    Find<TabControl>(form, "materialTabControl1").SelectedIndex = 1;
+                    Application.DoEvents();
+                    Find<Button>(form, "btnReloadSerialAlto").PerformClick();
+                    giottoPorts.SelectedIndex = giottoPorts.Items.Count - 1;
+                    Assert.StartsWith(Settings.Default.COMport_giotto2 + " ", (string)giottoPorts.SelectedItem);
+
                     giottoPorts.SelectedIndex = giottoPorts.FindString(Rig.EccoPort);
                     Assert.Equal(Rig.EccoPort, Settings.Default.COMport_giotto2);
                     Assert.Equal(Rig.GiottoPort, Settings.Default.COMport_giotto);
@@ -89,8 +107,11 @@ namespace Tests
             finally
             {
                 timer.Dispose();
+                goingPair?.Dispose();
+                shortPair.Dispose();
                 driver.Connected = false;
                 Settings.Default.COMport_giotto2 = Rig.Giotto2Port;
+                Settings.Default.COMport_alto2 = Rig.Alto2Port;
             }
             Assert.True(failure == null, failure?.ToString());
             Assert.Empty(Application.OpenForms.OfType<frmMaterial>());

@@ -424,7 +424,7 @@ namespace ASCOM.Giotto
       string jstr = Cmd2Jstr(cmd);
       res = Write2Serial(jstr, isAlto, isSec);
 
-      if (res.StartsWith("ERR")) { return ERR;  }
+      if (res.ToUpper().StartsWith("ERR")) { return ERR;  }
       if (res.Length < 1)        { return ERR;  }
       if (returnParsedData)      { return Jstr2Cmd(res, cmd.Replace("*","."));  }
       else                       { return res; }
@@ -594,12 +594,11 @@ namespace ASCOM.Giotto
           }
         }
 
-      // Not inside the try, so malformed JSON throws out of this method.
-      var o = JObject.Parse(jsonToUse);
       string ret = ERR;
       try {
-        // A missing path makes SelectToken return null, and ToString then throws; it is caught
-        // here and ERR is kept.
+        // Malformed JSON, such as an error text from the device, throws here, and a missing path
+        // makes SelectToken return null so that ToString throws; both are caught and ERR is kept.
+        var o = JObject.Parse(jsonToUse);
         ret = o.SelectToken(keyPath).ToString();
         }
       catch (Exception) {
@@ -736,6 +735,8 @@ namespace ASCOM.Giotto
         bool retGiotto; bool retAlto;
         if (isEnGiotto) {
           retGiotto = PreFlightChecks_Giotto(isSec);
+          // A device that fails its checks does not keep its port.
+          if (!retGiotto) ThrowSerial(isSec);
           tl.LogMessage("Connecting " + devTag + "Giotto", string.Format("res--> {0}", retGiotto));
           }
         else {
@@ -744,6 +745,7 @@ namespace ASCOM.Giotto
           }
         if (isEnAlto) {
           retAlto = PreFlightChecks_Alto(isSec);
+          if (!retAlto) ThrowSerial(isSec, true);
           tl.LogMessage("Connecting " + devTag + "Alto", string.Format("res--> {0}", retAlto));
           }
         else {

@@ -455,6 +455,7 @@ namespace ASCOM.Giotto
             this.Text = "JALLETIX CoverCalibrator Driver";
             this.Load += new System.EventHandler(this.frmMaterial_Load);
             this.Shown += new System.EventHandler(this.frmMaterial_Loaded);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmMaterial_Closing);
             this.materialTabControl1.ResumeLayout(false);
             this.tabSerialGiotto.ResumeLayout(false);
             this.materialCard1.ResumeLayout(false);

@@ -105,9 +105,9 @@ namespace ASCOM.Giotto
         private void UpdateSerialItems_Alto() { UpdateSerialItems(true); }
         private void UpdateSerialItems_Giotto() { UpdateSerialItems(false); }
         /// <summary>
-        /// Fills one combo box from a fresh port list. Both combo boxes share comPorts, and the
-        /// selection handlers index it by SelectedIndex, so items must be added in the same order
-        /// as comPorts and come from the latest call.
+        /// Fills one combo box from a fresh port list. Both combo boxes share comPorts, so the
+        /// selection handlers take the port name from the selected item itself, which starts with
+        /// it.
         /// </summary>
         private void UpdateSerialItems(bool isAlto)
         {
@@ -152,9 +152,9 @@ namespace ASCOM.Giotto
                 cb.Items.Add($"{comPort.Name} \u0096 {comPort.Description}");
             }
 
-            // Returns the first item that starts with the saved name. For example, a saved "COM1"
-            // finds "COM10 ..." if that item is listed before "COM1 ...".
-            int index = cb.FindString(selected);
+            // Returns the first item that starts with the saved name and the space after it, so a
+            // saved "COM1" finds "COM1 ..." and not "COM10 ...".
+            int index = cb.FindString(selected + " ");
 
             // A saved port that is no longer present falls back to the first listed port. With no
             // ports at all, nothing is selected.
@@ -239,6 +239,8 @@ namespace ASCOM.Giotto
         private void frmMaterial_Closing(object sender, EventArgs e)
         {
             Giotto.Properties.Settings.Default.Save();
+            // The settings outlive this form: stop listening to them.
+            Giotto.Properties.Settings.Default.PropertyChanged -= Default_PropertyChanged;
 
             SharedResources.tl.LogMessage("DEBUG/InitTimer/", "closing ui tasks");
             UiTimer.Stop();
@@ -291,8 +293,8 @@ namespace ASCOM.Giotto
             if (!initDone)
                 return;
 
-            // Assumes comPorts still holds the list this combo box was last filled from.
-            var newPort = comPorts[cbSerialGiotto.SelectedIndex].Name;
+            // The item is "name \u0096 description"; comPorts may hold the other combo box's list.
+            var newPort = ((string)cbSerialGiotto.SelectedItem).Split(new[] { " \u0096 " }, StringSplitOptions.None)[0];
 
             SharedResources.tl.LogMessage("DEBUG/selectedCom_giotto" + (IS_SEC ? "2" : "1"), newPort ?? "");
 
@@ -313,7 +315,7 @@ namespace ASCOM.Giotto
             if (!initDone)
                 return;
 
-            var newPort = comPorts[cbSerialAlto.SelectedIndex].Name;
+            var newPort = ((string)cbSerialAlto.SelectedItem).Split(new[] { " \u0096 " }, StringSplitOptions.None)[0];
 
             SharedResources.tl.LogMessage("DEBUG/selectedCom_Alto" + (IS_SEC ? "2" : "1"), "New com" + newPort);
 
