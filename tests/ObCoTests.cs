@@ -58,6 +58,11 @@ namespace Tests
                 Assert.False(SharedResources.Connected);
                 Assert.False(SharedResources.isWs);
                 Assert.Null(SharedResources.eccoData);
+
+                SharedResources.Connected = false;
+                SharedResources.Connected = true;
+                Assert.True(SharedResources.Connected);
+                SharedResources.Connected = false;
             }
         }
 
@@ -105,6 +110,19 @@ namespace Tests
                 SharedResources.Connected = false;
             }
             Assert.False(SharedResources.Connected);
+
+            rig.Ecco.Ls = null;
+            SharedResources.firstReq = true;
+            try
+            {
+                SharedResources.Connected = true;
+                Assert.True(SharedResources.Connected);
+            }
+            finally
+            {
+                rig.Ecco.Ls = 0;
+                SharedResources.Connected = false;
+            }
         }
 
         [Theory]

@@ -130,8 +130,8 @@ namespace ASCOM.ObCo_srv
 
             set
             {
-                // The lock serialises connect and disconnect counting only; the other members of
-                // this class run without it.
+                // The lock serialises connect and disconnect counting; of the other members only
+                // EccoRw's request flag and the device counts take it.
                 lock (lockObject)
                 {
                     if (value == true)
@@ -148,8 +148,10 @@ namespace ASCOM.ObCo_srv
                         s_z++;
                         return;
                     }
-                    // decrement connection counter
-                    s_z--;
+                    // decrement connection counter, never below zero, so that a surplus disconnect
+                    // does not stop the next connect from finding the channel
+                    if (s_z > 0)
+                        s_z--;
 
                     //when no one is using the driver
                     //close the serial port and dispose
@@ -454,16 +456,19 @@ namespace ASCOM.ObCo_srv
                 Tracer.LogMessage("DEBUG/EccoRw/ERROR", "COM not opened!");
                 return ERR; // serial port is not opened, return the error response
             }
-            // This is a plain flag, not a lock. A second caller arriving mid-request gets ERR
-            // straight away instead of waiting.
-            if (serialReqInProgress)
+            // The flag is tested and set under the lock, so only one caller takes the port. A second
+            // caller arriving mid-request gets ERR straight away instead of waiting.
+            lock (lockObject)
             {
-                // tmp fix for async bug
-                Tracer.LogMessage("DEBUG/EccoRw/ERROR", "waiting another res, discard this");
-                return ERR; // return the error response
+                if (serialReqInProgress)
+                {
+                    // tmp fix for async bug
+                    Tracer.LogMessage("DEBUG/EccoRw/ERROR", "waiting another res, discard this");
+                    return ERR; // return the error response
+                }
+                // request start
+                serialReqInProgress = true;
             }
-            // request start
-            serialReqInProgress = true;
             string Respo; // create a place holder for the response
             // try to write and read from serial port and handle timeout if serial doesn't respond
             try
@@ -659,11 +664,12 @@ namespace ASCOM.ObCo_srv
 
 
             // checks for drkm and set driver var
-            if (firstReq)
+            if (firstReq && int.TryParse(ParseEccoSerialData(sarr, "Ls"), out int drkm))
             {
-                // This is read only on the first serial reply, because nothing in this class sets
-                // firstReq back to true. A missing "Ls" field gives "NaN", and int.Parse throws.
-                UpdateDrkmStatus(int.Parse(ParseEccoSerialData(sarr, "Ls")));
+                // This is read only on the first serial reply that holds the "Ls" field, because
+                // nothing in this class sets firstReq back to true. A missing field gives "NaN",
+                // which leaves the setting as it is until a reply holds it.
+                UpdateDrkmStatus(drkm);
                 firstReq = false;
             }
 
@@ -922,8 +928,10 @@ namespace ASCOM.ObCo_srv
                 reqq.Timeout = 800; // wait max 800 ms
 
                 // return true or false according to the response
-                HttpWebResponse response = (HttpWebResponse)reqq.GetResponse(); // get response from eagle
-                return response.StatusCode == HttpStatusCode.OK;
+                using (HttpWebResponse response = (HttpWebResponse)reqq.GetResponse()) // get response from eagle
+                {
+                    return response.StatusCode == HttpStatusCode.OK;
+                }
             }
             catch (WebException ex)
             {
@@ -948,12 +956,14 @@ namespace ASCOM.ObCo_srv
                 }
                 else
                 {
-                    // GetEye also replaces the eyeData cache through ParseEyeData. After the next
-                    // call, eyeData holds eye 0's value, not the selected eye's value.
+                    // GetEye also replaces the eyeData cache through ParseEyeData.
                     eySel = GetEye(99).value;
                 }
-                // fetch the static eye alt that is 0
+                // fetch the static eye alt that is 0; the cache is given back the selected eye
+                // that GetEye(0) replaces
+                Eye selectedEye = eyeData;
                 float eyeNo = GetEye(0).value;
+                eyeData = selectedEye;
                 // Readings within 1 of eye 0 mean the selected eye is eye 0. Outside the
                 // web-service mode, GetEye returns null, the access throws, and the method returns
                 // false.
@@ -1098,7 +1108,10 @@ namespace ASCOM.ObCo_srv
         public static bool IsConnected(string deviceId)
         {
             // An absent id counts as disconnected.
-            return connectedDevices.ContainsKey(deviceId) && connectedDevices[deviceId].count > 0;
+            lock (lockObject)
+            {
+                return connectedDevices.ContainsKey(deviceId) && connectedDevices[deviceId].count > 0;
+            }
         }
         #endregion
     }

@@ -14,7 +14,8 @@ namespace Devices
         public double? Temperature = 21.5, Humidity = 55.25, Pressure = 1013.2, Temp5 = 18.5, Temp6 = 19.75, Temp7 = null;
         /// <summary>The status word, sent as a decimal number.</summary>
         public int Status;
-        public int Ls;
+        /// <summary>The dark-mode flag; with none, the reading leaves the Ls field out.</summary>
+        public int? Ls = 0;
         public int Calibrations;
 
         public Ecco(string portName) : base(portName, 9600, "\r") { }
@@ -26,7 +27,7 @@ namespace Devices
         {
             if (request == "#GW!")
                 return $"#{Model};Sn{SerialNumber};Ta{Raw(Temperature)};Ha{Raw(Humidity)};Pa{Raw(Pressure)};" +
-                       $"T5{Raw(Temp5)};T6{Raw(Temp6)};T7{Raw(Temp7)};St{Status};Ls{Ls}";
+                       $"T5{Raw(Temp5)};T6{Raw(Temp6)};T7{Raw(Temp7)};St{Status}" + (Ls == null ? "" : $";Ls{Ls}");
             if (request == "#CA!")
             {
                 Calibrations++;
