@@ -105,6 +105,10 @@ namespace ASCOM.Giotto
         private void UpdateSerialItems_Alto() { UpdateSerialItems(true); }
         private void UpdateSerialItems_Giotto() { UpdateSerialItems(false); }
         /// <summary>
+        /// The port name that a combo box item, "name \u0096 description", starts with.
+        /// </summary>
+        private static string PortName(object item) { return ((string)item).Split(new[] { " \u0096 " }, StringSplitOptions.None)[0]; }
+        /// <summary>
         /// Fills one combo box from a fresh port list. Both combo boxes share comPorts, so the
         /// selection handlers take the port name from the selected item itself, which starts with
         /// it.
@@ -293,8 +297,8 @@ namespace ASCOM.Giotto
             if (!initDone)
                 return;
 
-            // The item is "name \u0096 description"; comPorts may hold the other combo box's list.
-            var newPort = ((string)cbSerialGiotto.SelectedItem).Split(new[] { " \u0096 " }, StringSplitOptions.None)[0];
+            // Read from the item, since comPorts may hold the other combo box's list.
+            var newPort = PortName(cbSerialGiotto.SelectedItem);
 
             SharedResources.tl.LogMessage("DEBUG/selectedCom_giotto" + (IS_SEC ? "2" : "1"), newPort ?? "");
 
@@ -315,7 +319,7 @@ namespace ASCOM.Giotto
             if (!initDone)
                 return;
 
-            var newPort = ((string)cbSerialAlto.SelectedItem).Split(new[] { " \u0096 " }, StringSplitOptions.None)[0];
+            var newPort = PortName(cbSerialAlto.SelectedItem);
 
             SharedResources.tl.LogMessage("DEBUG/selectedCom_Alto" + (IS_SEC ? "2" : "1"), "New com" + newPort);
 
