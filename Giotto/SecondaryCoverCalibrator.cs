@@ -212,16 +212,14 @@ namespace ASCOM.Giotto
             // Opening, get where to and tell
             SharedResources.tl.LogMessage(IsSec_str + "Alto/OpenCover", string.Format("ASCOM req to set Alto{0} to OPEN", devN));
             // 100 requests the fully open position; CloseCover sends 0 for closed.
-            int reqPos = 100;
-            SharedResources.SetPositionAlto(reqPos, IsSec);
+            SharedResources.SetPositionAlto(100, IsSec);
         }
 
         public void CloseCover()
         {
             // Closing, get where to and tell
             SharedResources.tl.LogMessage(IsSec_str + "Alto/CloseCover", "ASCOM req to set Alto to CLOSED");
-            int reqPos = 0;
-            SharedResources.SetPositionAlto(reqPos, IsSec);
+            SharedResources.SetPositionAlto(0, IsSec);
         }
 
         public void HaltCover()
@@ -229,8 +227,7 @@ namespace ASCOM.Giotto
             // only to avoid exception
             SharedResources.tl.LogMessage(IsSec_str + "Alto/CloseCover", "ASCOM req to set Alto to CLOSED");
             // The cover state is read before the stop is sent and passed to StopAlto.
-            var charliePos = CoverState;
-            SharedResources.StopAlto(charliePos, IsSec);
+            SharedResources.StopAlto(CoverState, IsSec);
         }
 
         public CalibratorStatus CalibratorState

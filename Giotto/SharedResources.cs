@@ -212,7 +212,7 @@ namespace ASCOM.Giotto
     /// Clears the matching connected flag before closing, so status getters report NotPresent even
     /// if Close throws. Dispose means this SerialPort object cannot be reopened later.
     /// </summary>
-    public static void ThrowSerial(bool isSec, bool isAlto = false) {
+    public static void CloseSerial(bool isSec, bool isAlto = false) {
       SerialPort port; string dev;
       if (isSec) {
         port = isAlto ? SerialSecondaryAlto : SerialSecondaryGiotto;
@@ -268,7 +268,7 @@ namespace ASCOM.Giotto
       if (!InitSerial(isSec, isAlto)) {
         err = "Failed to open serialCOM:" + COM + " for " + devTag;
         tl.LogMessage("PreFlightChecks_" + devTag + "/ERROR", err);
-        bool res = ShowWarning(err);
+        ShowWarning(err);
         return false;
         }
       tl.LogMessage("PreFlightChecks_" + devTag, "serial is OK");
@@ -279,7 +279,7 @@ namespace ASCOM.Giotto
       if ((modName == ERR) || (dataGet == ERR)) {
         err = "Connected to an unrecognized device";
         tl.LogMessage("PreFlightChecks_" + devTag + "/ERROR", err);
-        bool res = ShowWarning(err);
+        ShowWarning(err);
         return false;
         }
       tl.LogMessage("PreFlightChecks_" + devTag, "connected succesfully to JALLETIX device");
@@ -289,7 +289,7 @@ namespace ASCOM.Giotto
       if (!modName.Contains(cmdTag)) {
         err = "Connected to wrong JALLETIX dev: You are tying to connect a " + cmdTag + ", but this is a " + modName;
         tl.LogMessage("PreFlightChecks_" + devTag + "/ERROR", err);
-        bool res = ShowWarning(err);
+        ShowWarning(err);
         return false;
         }
       tl.LogMessage("PreFlightChecks_" + devTag, "connected succesfully to " + cmdTag);
@@ -300,7 +300,7 @@ namespace ASCOM.Giotto
       if (err1.ToUpper().Contains("POWERINLESS11VOLTS")) {
         err = "Error with the 12v input of " + modName + ", please check the connector";
         tl.LogMessage("PreFlightChecks_" + devTag + "/ ERROR", err);
-        bool res = ShowWarning(err);
+        ShowWarning(err);
         return false;
         }
       tl.LogMessage("PreFlightChecks_" + devTag, "12v is ok");
@@ -310,7 +310,7 @@ namespace ASCOM.Giotto
       if (IsSwOld(swapp, min)) {
           err = "Your " + modName + " has an old fw, please upgrade it by using PLAY first, then connect to ASCOM";
           tl.LogMessage("PreFlightChecks_" + devTag + "/ERROR", err);
-          bool res = ShowWarningPlay(err);
+          ShowWarningPlay(err);
           return false;
           }
       tl.LogMessage("PreFlightChecks_" + devTag, "fw is ok");
@@ -320,7 +320,7 @@ namespace ASCOM.Giotto
       if ((err1.Length > 0) && (err1!=ERR)) {
         err =  "Error from " + modName + ": " + err1;
         tl.LogMessage("PreFlightChecks_" + devTag + "/ERROR", err);
-        bool res = ShowWarning(err);
+        ShowWarning(err);
         return false;
         }
       tl.LogMessage("PreFlightChecks_" + devTag, "no other errors, all clear");
@@ -513,7 +513,7 @@ namespace ASCOM.Giotto
                                          System.Globalization.CultureInfo.InvariantCulture,
                                          out tmpf);
             // Numbers under MOT1 are sent as integers; other cmd numbers keep their fraction.
-            bool isInt = (cmds[2].ToString() == "MOT1");
+            bool isInt = (cmds[2] == "MOT1");
             keyPath = keyPath + "." + curr.ToUpper();
             if (i > 1) { keyPath = keyPath + "." + tmp.ToUpper(); }
             switch (cmds[1]) {
@@ -736,7 +736,7 @@ namespace ASCOM.Giotto
         if (isEnGiotto) {
           retGiotto = PreFlightChecks_Giotto(isSec);
           // A device that fails its checks does not keep its port.
-          if (!retGiotto) ThrowSerial(isSec);
+          if (!retGiotto) CloseSerial(isSec);
           tl.LogMessage("Connecting " + devTag + "Giotto", string.Format("res--> {0}", retGiotto));
           }
         else {
@@ -745,7 +745,7 @@ namespace ASCOM.Giotto
           }
         if (isEnAlto) {
           retAlto = PreFlightChecks_Alto(isSec);
-          if (!retAlto) ThrowSerial(isSec, true);
+          if (!retAlto) CloseSerial(isSec, true);
           tl.LogMessage("Connecting " + devTag + "Alto", string.Format("res--> {0}", retAlto));
           }
         else {
@@ -767,8 +767,8 @@ namespace ASCOM.Giotto
       else {
         // Disconnect closes only the enabled devices. A device disabled after connecting keeps its
         // port open.
-        if (isEnGiotto) ThrowSerial(isSec);
-        if (isEnAlto) ThrowSerial(isSec, true);
+        if (isEnGiotto) CloseSerial(isSec);
+        if (isEnAlto) CloseSerial(isSec, true);
         }
       }//end connected
 
@@ -793,7 +793,7 @@ namespace ASCOM.Giotto
     /// </summary>
     public static int Perc2val(int perc) {
       int tmp = (int)Math.Round((double)(perc * maxGiottoBrigth) / 100);
-      if (tmp > 114) { tmp = 114; }
+      if (tmp > maxGiottoBrigth) { tmp = maxGiottoBrigth; }
       if (tmp < 0) { tmp = 0; }
       return tmp;
       }

@@ -264,11 +264,11 @@ namespace ASCOM.Giotto
 
         private void btnSetSerial_Click(object sender, EventArgs e)
         {
-            var foo = IS_SEC ? Giotto.Properties.Settings.Default.COMport_giotto2 : Giotto.Properties.Settings.Default.COMport_giotto;
+            var savedPort = IS_SEC ? Giotto.Properties.Settings.Default.COMport_giotto2 : Giotto.Properties.Settings.Default.COMport_giotto;
 
             // The port is saved as soon as it is selected, so this only checks that one is stored
             // before closing the form.
-            if (foo != null)
+            if (savedPort != null)
             {
                 Close();
             }
@@ -280,9 +280,9 @@ namespace ASCOM.Giotto
 
         private void btnSetSerialAlto_Click(object sender, EventArgs e)
         {
-            var foo = IS_SEC ? Giotto.Properties.Settings.Default.COMport_alto2 : Giotto.Properties.Settings.Default.COMport_alto;
+            var savedPort = IS_SEC ? Giotto.Properties.Settings.Default.COMport_alto2 : Giotto.Properties.Settings.Default.COMport_alto;
 
-            if (foo != null)
+            if (savedPort != null)
             {
                 Close();
             }
