@@ -12,9 +12,9 @@ namespace ASCOM.EagleSwitch
     public static class SharedResources
     {
         private static readonly object lockObject = new object();
-        private static int serialConnectionCount = 0;
+        private static int connectionCount = 0;
 
-        public static int Connections { get => serialConnectionCount; set => serialConnectionCount = value; }
+        public static int Connections { get => connectionCount; set => connectionCount = value; }
 
         public static Utilities.TraceLogger tl
         {
@@ -52,7 +52,7 @@ namespace ASCOM.EagleSwitch
                     {
                         // Only the first connect probes the unit; later connects just raise the
                         // count, so wsConn reflects the ping made when the count was zero.
-                        if (serialConnectionCount == 0)
+                        if (connectionCount == 0)
                         {
                             // If a link is still marked up while the count is zero, it is kept and
                             // the count still rises, with no new ping.
@@ -60,16 +60,16 @@ namespace ASCOM.EagleSwitch
                                 return;
                             wsConn = PingEagle();
                         }
-                        serialConnectionCount++;
+                        connectionCount++;
                     }
                     else
                     {
                         // Each disconnect lowers the shared count, never below zero, so a surplus
                         // disconnect does not stop the next connect from probing; the link is marked
                         // down once the count reaches zero.
-                        if (serialConnectionCount > 0)
-                            serialConnectionCount--;
-                        if (serialConnectionCount <= 0)
+                        if (connectionCount > 0)
+                            connectionCount--;
+                        if (connectionCount <= 0)
                             wsConn = false;
                     }
                 }

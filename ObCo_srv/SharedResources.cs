@@ -22,7 +22,7 @@ namespace ASCOM.ObCo_srv
         /// This is the reference count behind Connected. It is also exposed through connections,
         /// which can overwrite it without the lock.
         /// </summary>
-        private static int s_z = 0;                                // counter
+        private static int s_connectionCount = 0;                  // counter
         public static bool isConnected = false;                  // permits to avoir multiple request alla method Connected
         public static bool isWs = false;                       // flag to notify if use WS or serial
         public static bool isEccoConn = false;                     // flag to notify if ecco is connected to cc
@@ -69,9 +69,9 @@ namespace ASCOM.ObCo_srv
         public static int connections
         {
             get
-            { return s_z; }
+            { return s_connectionCount; }
             set
-            { s_z = value; }
+            { s_connectionCount = value; }
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace ASCOM.ObCo_srv
                     if (value == true)
                     {
                         // if this is the first connection, find the com channel
-                        if (s_z == 0)
+                        if (s_connectionCount == 0)
                         {
                             // The channel is probed only on the first connection. Later
                             // connections share whatever channel the first one found.
@@ -145,18 +145,18 @@ namespace ASCOM.ObCo_srv
                         }
 
                         // increment connection counter
-                        s_z++;
+                        s_connectionCount++;
                         return;
                     }
                     // decrement connection counter, never below zero, so that a surplus disconnect
                     // does not stop the next connect from finding the channel
-                    if (s_z > 0)
-                        s_z--;
+                    if (s_connectionCount > 0)
+                        s_connectionCount--;
 
                     //when no one is using the driver
                     //close the serial port and dispose
 
-                    if (s_z <= 0)
+                    if (s_connectionCount <= 0)
                     {
                         CloseComunicationChannel();
                     }
@@ -247,7 +247,6 @@ namespace ASCOM.ObCo_srv
             {
                 isWs = true;
                 isConnected = true;
-                EagleData = new EnvData();
                 EagleData = res;
                 if(EagleData.ecco.ecco == "Not connected")
                 {
@@ -530,25 +529,23 @@ namespace ASCOM.ObCo_srv
         {
             try
             {
-                // the ws data to parse
-                Ecco parsed_data = newdata;
                 // the eccodata struct recorded in cache, update the local object from ws response
-                if (parsed_data.ecco != "Not connected")
+                if (newdata.ecco != "Not connected")
                 {
                     isEccoConn = true; // is connected flag
                     eccoData = new Ecco()
                     {
-                        ecco = parsed_data.ecco,
-                        temp = CleanData(parsed_data.temp),
-                        hum = CleanData(parsed_data.hum),
-                        pressure = CleanData(parsed_data.pressure),
-                        temp5 = CleanData(parsed_data.temp5),
-                        temp6 = CleanData(parsed_data.temp6),
-                        temp7 = CleanData(parsed_data.temp7),
-                        dew = CleanData(parsed_data.dew),
-                        auto5 = parsed_data.auto5,
-                        auto6 = parsed_data.auto6,
-                        auto7 = parsed_data.auto7,
+                        ecco = newdata.ecco,
+                        temp = CleanData(newdata.temp),
+                        hum = CleanData(newdata.hum),
+                        pressure = CleanData(newdata.pressure),
+                        temp5 = CleanData(newdata.temp5),
+                        temp6 = CleanData(newdata.temp6),
+                        temp7 = CleanData(newdata.temp7),
+                        dew = CleanData(newdata.dew),
+                        auto5 = newdata.auto5,
+                        auto6 = newdata.auto6,
+                        auto7 = newdata.auto7,
                         ts = DateTimeOffset.Now.ToUnixTimeMilliseconds()
                     };
 
@@ -888,11 +885,11 @@ namespace ASCOM.ObCo_srv
             try
             {
                 // make the request for the eagle url + param
-                HttpWebRequest reqq = (HttpWebRequest)WebRequest.Create(EagleUrl + "/" + par);
-                reqq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(EagleUrl + "/" + par);
+                request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
 
                 // req response init
-                using (HttpWebResponse eagleRes = (HttpWebResponse)reqq.GetResponse())
+                using (HttpWebResponse eagleRes = (HttpWebResponse)request.GetResponse())
                 {
                     using (System.IO.Stream stream = eagleRes.GetResponseStream())
                     using (System.IO.StreamReader sr = new System.IO.StreamReader(stream))
@@ -920,15 +917,15 @@ namespace ASCOM.ObCo_srv
             try
             {
                 // make the request for the eagle url
-                HttpWebRequest reqq = (HttpWebRequest)WebRequest.Create(EagleUrl);
-                reqq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
-                reqq.Method = "HEAD";
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(EagleUrl);
+                request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
+                request.Method = "HEAD";
                 // Only a 200 response counts. 4xx and 5xx responses surface as a WebException and
                 // return false.
-                reqq.Timeout = 800; // wait max 800 ms
+                request.Timeout = 800; // wait max 800 ms
 
                 // return true or false according to the response
-                using (HttpWebResponse response = (HttpWebResponse)reqq.GetResponse()) // get response from eagle
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse()) // get response from eagle
                 {
                     return response.StatusCode == HttpStatusCode.OK;
                 }
